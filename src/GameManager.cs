@@ -1,0 +1,14 @@
+using UnityEngine;
+
+public class GameManager : MonoBehaviour
+{
+    public static GameManager currentInstance;
+
+    public int targetPanda;
+    public int result;
+
+    void Awake()
+    {
+        currentInstance = this;
+    }
+}
