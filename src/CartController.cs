@@ -473,6 +473,7 @@ public class CartController : MonoBehaviour
         }
 
         totalCoins -= itemCost;
+        bonusCoin = 0;
         PlayerPrefs.SetInt("coin", totalCoins);
         SetcoinNumber(totalCoins);
         if (keyItem != "none")
