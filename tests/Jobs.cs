@@ -199,10 +199,9 @@ public class Jobs : Play
         string file = Path.GetTempFileName();
         Start(1, 0, () => Utilities.PlayerPrefs.SetBool("AudioEnable", false));
         PlayerPrefs.path = file;
-        CustomToggle sound = Root("Settings").GetComponent<GameAudioSetting>().SFXToggle;
-        Assert.True(sound.off.activeSelf);
-        Assert.False(sound.on.activeSelf);
         GameAudioSetting settings = Root("Settings").GetComponent<GameAudioSetting>();
+        Assert.True(settings.SFXToggle.off.activeSelf);
+        Assert.False(settings.SFXToggle.on.activeSelf);
         Click(() => settings.SetMusicEnable(true));
         Assert.True(AudioClipManager.instance.music.isPlaying);
         Click(() => settings.SetMusicEnable(false));
