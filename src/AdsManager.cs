@@ -223,6 +223,7 @@ public class AdsManager : MonoBehaviour
     {
         // An interstitial shows only once, so a new object is created and loaded for the next
         // show.
+        this.interstitialAd.Destroy();
         RequestInterstitial();
     }
 

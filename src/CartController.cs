@@ -82,6 +82,8 @@ public class CartController : MonoBehaviour
     private StringBuilder strBuider = new StringBuilder();
     private bool canClick = true;
     private int popupidx = -1;
+    private Coroutine incCoinsRoutine;
+    private Coroutine waitToDoRoutine;
 
 
     #endregion
@@ -208,8 +210,11 @@ public class CartController : MonoBehaviour
         int coins = PlayerPrefs.GetInt("coin", 0);
         PlayerPrefs.SetInt("coin", coins + coin);
         SetcoinNumber(coins);
-        StopCoroutine("IEIncCoins");
-        StartCoroutine(IEIncCoins(coin, coins));
+        if (incCoinsRoutine != null)
+        {
+            StopCoroutine(incCoinsRoutine);
+        }
+        incCoinsRoutine = StartCoroutine(IEIncCoins(coin, coins));
     }
 
     //Them du 10 xu cho thuong
@@ -223,8 +228,11 @@ public class CartController : MonoBehaviour
         PlayerPrefs.SetInt("coin", valueCoin);
 
         SetcoinNumber(valueCoin);
-        StopCoroutine("IEIncCoins");
-        StartCoroutine(IEIncCoins(10, coins));
+        if (incCoinsRoutine != null)
+        {
+            StopCoroutine(incCoinsRoutine);
+        }
+        incCoinsRoutine = StartCoroutine(IEIncCoins(10, coins));
 
         coins = 0;
         valueCoin = 0;
@@ -648,6 +656,7 @@ public class CartController : MonoBehaviour
         else if (IndexPopup == PopupIndex.BuyBooster)
         {
             gameObject.SetActive(false);
+            CoinManager.action.gameState = State.PLAYING;
         }
     }
 
@@ -859,6 +868,7 @@ public class CartController : MonoBehaviour
             else if (IndexPopup == PopupIndex.BuyBooster)
             {
                 gameObject.SetActive(false);
+                CoinManager.action.gameState = State.PLAYING;
             }
         }
         else
@@ -975,7 +985,8 @@ public class CartController : MonoBehaviour
     public void HideFreeCoinPopup()
     {
         CloseFreeCoinPopup();
-        gameObject.SetActive(false);
+        // The close coroutine turns the cart off after the animation; doing it here would stop it.
+        popupidx = 3;
     }
 
     private IEnumerator IEOpenShop()
@@ -994,8 +1005,11 @@ public class CartController : MonoBehaviour
 
     public void waitToDo(float delayTime, IEnumerator nextstep)
     {
-        StopCoroutine("waitToDo2");
-        StartCoroutine(waitToDo2(delayTime, nextstep));
+        if (waitToDoRoutine != null)
+        {
+            StopCoroutine(waitToDoRoutine);
+        }
+        waitToDoRoutine = StartCoroutine(waitToDo2(delayTime, nextstep));
 
     }
 

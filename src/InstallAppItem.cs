@@ -72,8 +72,8 @@ public class InstallAppItem : MonoBehaviour {
 			// Caches the sprite by id, so later items with this id skip the download.
 			VGLib.vgLib.IconInstallAppList[iteminfo.id] = icon.sprite;
 			Destroy(Loading);
-			www.Dispose();
 		}
+		www.Dispose();
 					
 	}
 	

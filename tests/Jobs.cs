@@ -122,6 +122,11 @@ public class Jobs : Play
         Assert.False(cart.gameObject.activeSelf);
         Assert.Equal(State.NOTHING, HomeScene.home.state);
         Assert.Contains("Get Free Coins Screen", printed.ToString());
+
+        Click(() => cart.ShowFreeCoinPopup());
+        Click(cart.HideFreeCoinPopup);
+        Assert.False(cart.gameObject.activeSelf);
+        Assert.Equal(State.NOTHING, HomeScene.home.state);
     }
 
     [Fact]

@@ -142,5 +142,15 @@ public class Rules : Play
         Assert.Equal(State.WARNING, CoinManager.action.gameState);
         Click(cart.CloseWarning);
         Assert.True(GameplayController.Instance.loseMenu.activeSelf);
+
+        Click(() => cart.ShowBuyBoosterPopup(Configurations.BoosterItem.RAINBOW, 20, null, "Rainbow"));
+        Click(cart.Warning);
+        Click(cart.CloseWarning);
+        Assert.Equal(State.PLAYING, CoinManager.action.gameState);
+        Click(() => cart.ShowBuyBoosterPopup(Configurations.BoosterItem.RAINBOW, 20, null, "Rainbow"));
+        Click(cart.Warning);
+        Click(() => cart.OpenFreeCoinPopup(1));
+        Click(cart.CloseFreeCoinPopup);
+        Assert.Equal(State.PLAYING, CoinManager.action.gameState);
     }
 }

@@ -133,6 +133,12 @@ namespace GoogleMobileAds.Api
             loaded = false;
             Later(Opening, Closed);
         }
+
+        public void Destroy()
+        {
+            loaded = false;
+            MonoBehaviour.print("InterstitialAd destroyed");
+        }
     }
 
     public class RewardBasedVideoAd : Ad

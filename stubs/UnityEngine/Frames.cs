@@ -80,12 +80,11 @@ namespace UnityEngine
             }
         }
 
-        // Stops the owner's coroutines, or only those whose iterator type names the given method.
-        internal static void Stop(MonoBehaviour owner, string method)
+        internal static void Stop(MonoBehaviour owner)
         {
             foreach (Coroutine coroutine in running)
             {
-                if (coroutine.owner == owner && (method == null || coroutine.routine.GetType().Name.StartsWith(method)))
+                if (coroutine.owner == owner)
                 {
                     coroutine.done = true;
                 }

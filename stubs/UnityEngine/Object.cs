@@ -294,7 +294,7 @@ namespace UnityEngine
             else if (!active && on)
             {
                 on = false;
-                Frames.Stop(this, null);
+                Frames.Stop(this);
             }
         }
 
@@ -319,10 +319,14 @@ namespace UnityEngine
             return coroutine;
         }
 
-        // Stops this behaviour's coroutines that the method of that name made.
+        public void StopCoroutine(Coroutine routine)
+        {
+            routine.done = true;
+        }
+
+        // Unity stops only the coroutines started by that name, and none here is started so.
         public void StopCoroutine(string methodName)
         {
-            Frames.Stop(this, "<" + methodName + ">");
         }
 
         public static void print(object message)
