@@ -348,7 +348,7 @@ public class CartController : MonoBehaviour
         switch (item)
         {
             case Configurations.BoosterItem.RAINBOW:
-                if (BuyChecker(20, CoinManager.KEYITEM[0]))
+                if (BuyChecker(CoinManager.COST_RAINBOW, CoinManager.KEYITEM[0]))
                 {
                     if (booster != null)
                     {
@@ -360,7 +360,7 @@ public class CartController : MonoBehaviour
                 }
                 break;
             case Configurations.BoosterItem.SUPERAIM:
-                if (BuyChecker(25, CoinManager.KEYITEM[1]))
+                if (BuyChecker(CoinManager.COST_SUPERAIM, CoinManager.KEYITEM[1]))
                 {
                     if (booster != null)
                     {
@@ -371,7 +371,7 @@ public class CartController : MonoBehaviour
                 }
                 break;
             case Configurations.BoosterItem.SUPERSWAP:
-                if (BuyChecker(10, CoinManager.KEYITEM[2]))
+                if (BuyChecker(CoinManager.COST_SUPERSWAP, CoinManager.KEYITEM[2]))
                 {
                     PlayerPrefs.SetInt(CoinManager.KEYITEM[2], superSwapCount);
                     if (booster != null)
@@ -383,7 +383,7 @@ public class CartController : MonoBehaviour
                 }
                 break;
             case Configurations.BoosterItem.DRAGONEGG:
-                if (BuyChecker(100, CoinManager.KEYITEM[3]))
+                if (BuyChecker(CoinManager.COST_DRAGONEGG, CoinManager.KEYITEM[3]))
                 {
                     if (booster != null)
                     {
@@ -394,7 +394,7 @@ public class CartController : MonoBehaviour
                 }
                 break;
             case Configurations.BoosterItem.ANTI_BADBOON:
-                if (BuyChecker(20, CoinManager.KEYITEM[4]))
+                if (BuyChecker(CoinManager.COST_ANTI_BADBOON, CoinManager.KEYITEM[4]))
                 {
                     if (booster != null)
                     {
@@ -405,7 +405,7 @@ public class CartController : MonoBehaviour
                 }
                 break;
             case Configurations.BoosterItem.ANTI_DEATH:
-                if (BuyChecker(20, CoinManager.KEYITEM[5]))
+                if (BuyChecker(CoinManager.COST_ANTI_DEATH, CoinManager.KEYITEM[5]))
                 {
                     if (booster != null)
                     {
@@ -416,7 +416,7 @@ public class CartController : MonoBehaviour
                 }
                 break;
             case Configurations.BoosterItem.ANTI_LATERNDRAIN:
-                if (BuyChecker(20, CoinManager.KEYITEM[6]))
+                if (BuyChecker(CoinManager.COST_ANTI_LATERNDRAIN, CoinManager.KEYITEM[6]))
                 {
                     if (booster != null)
                     {
@@ -427,7 +427,7 @@ public class CartController : MonoBehaviour
                 }
                 break;
             case Configurations.BoosterItem._10EXTRA:
-                if (BuyChecker(40, CoinManager.KEYITEM[7]))
+                if (BuyChecker(CoinManager.COST_10EXTRA, CoinManager.KEYITEM[7]))
                 {
                     GameplayController.AddExtraShoot(10);
                     //Close Popup
@@ -436,7 +436,7 @@ public class CartController : MonoBehaviour
                 }
                 break;
             case Configurations.BoosterItem.LANDTERNFILL_BLUE:
-                if (BuyChecker(15, CoinManager.KEYITEM[7]))
+                if (BuyChecker(CoinManager.COST_BLUE_LANTERN, CoinManager.KEYITEM[7]))
                 {
                     GameplayController.Instance.UpdateBottleStatus(0, true);
                     CloseBuyBoosterPopup(true);
@@ -444,7 +444,7 @@ public class CartController : MonoBehaviour
                 }
                 break;
             case Configurations.BoosterItem.LANDTERNFILL_RED:
-                if (BuyChecker(15, CoinManager.KEYITEM[7]))
+                if (BuyChecker(CoinManager.COST_RED_LANTERN, CoinManager.KEYITEM[7]))
                 {
                     GameplayController.Instance.UpdateBottleStatus(1, true);
                     CloseBuyBoosterPopup(true);
@@ -452,7 +452,7 @@ public class CartController : MonoBehaviour
                 }
                 break;
             case Configurations.BoosterItem.LANDTERNFILL_YELLOW:
-                if (BuyChecker(15, CoinManager.KEYITEM[7]))
+                if (BuyChecker(CoinManager.COST_YELLOW_LANTERN, CoinManager.KEYITEM[7]))
                 {
                     GameplayController.Instance.UpdateBottleStatus(2, true);
                     CloseBuyBoosterPopup(true);
@@ -460,7 +460,7 @@ public class CartController : MonoBehaviour
                 }
                 break;
             case Configurations.BoosterItem.LANDTERNFILL_GREEN:
-                if (BuyChecker(15, CoinManager.KEYITEM[7]))
+                if (BuyChecker(CoinManager.COST_GREEN_LANTERN, CoinManager.KEYITEM[7]))
                 {
                     GameplayController.Instance.UpdateBottleStatus(3, true);
                     CloseBuyBoosterPopup(true);
@@ -518,10 +518,10 @@ public class CartController : MonoBehaviour
     {
         HomeScene.home.state = State.DELAY;
         StorePopup.GetComponent<Animator>().Play("HideCoinPopup");
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         StorePopup.SetActive(false);
         NotEnoughPopup.SetActive(true);
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         HomeScene.home.state = State.WARNING;
     }
 
@@ -538,7 +538,7 @@ public class CartController : MonoBehaviour
             IndexPopup = PopupIndex.StartFromLevelSelect;
             levelSelectController.ConfirmPlayPopup.GetComponent<Animator>().Play("HideCoinPopup");
         }
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         if (StorePopup.activeSelf)
         {
             StorePopup.SetActive(false);
@@ -548,7 +548,7 @@ public class CartController : MonoBehaviour
             levelSelectController.ConfirmPlayMenu.SetActive(false);
         }
         NotEnoughPopup.SetActive(true);
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         HomeScene.home.state = State.WARNING;
     }
 
@@ -571,7 +571,7 @@ public class CartController : MonoBehaviour
             BuyBoosterPopup.GetComponent<Animator>().Play("HideCoinPopup");
         }
 
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         if (StorePopup.activeSelf)
         {
             StorePopup.SetActive(false);
@@ -585,7 +585,7 @@ public class CartController : MonoBehaviour
             BuyBoosterPopup.SetActive(false);
         }
         NotEnoughPopup.SetActive(true);
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         CoinManager.action.gameState = State.WARNING;
     }
 
@@ -609,10 +609,10 @@ public class CartController : MonoBehaviour
     {
         HomeScene.home.state = State.DELAY;
         NotEnoughPopup.GetComponent<Animator>().Play("HideCoinPopup");
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         NotEnoughPopup.SetActive(false);
         StorePopup.SetActive(true);
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         HomeScene.home.state = State.SHOPPING;
     }
 
@@ -620,19 +620,19 @@ public class CartController : MonoBehaviour
     {
         HomeScene.home.state = State.DELAY;
         NotEnoughPopup.GetComponent<Animator>().Play("HideCoinPopup");
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         NotEnoughPopup.SetActive(false);
         if (IndexPopup == PopupIndex.StartFromStorePopupInLevelSelect)
         {
             StorePopup.SetActive(true);
-            yield return new WaitForSeconds(0.55f);
+            yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
             CoinManager.action.gameState = State.SHOPPING;
         }
         else if (IndexPopup == PopupIndex.StartFromLevelSelect)
         {
             gameObject.SetActive(false);
             levelSelectController.ConfirmPlayMenu.SetActive(true);
-            yield return new WaitForSeconds(0.55f);
+            yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         }
         HomeScene.home.state = State.SHOPPING;
     }
@@ -641,17 +641,17 @@ public class CartController : MonoBehaviour
     {
         CoinManager.action.gameState = State.DELAY;
         NotEnoughPopup.GetComponent<Animator>().Play("HideCoinPopup");
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         NotEnoughPopup.SetActive(false);
         if (IndexPopup == PopupIndex.StorePopup)
         {
             StorePopup.SetActive(true);
-            yield return new WaitForSeconds(0.55f);
+            yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
             CoinManager.action.gameState = State.SHOPPING;
         }
         else if (IndexPopup == PopupIndex.ExtraPopup)
         {
-            StartCoroutine(StartAnnounceDefeated(0.55f));
+            StartCoroutine(StartAnnounceDefeated(CoinManager.POPUP_DELAY_TIME));
         }
         else if (IndexPopup == PopupIndex.BuyBooster)
         {
@@ -674,19 +674,19 @@ public class CartController : MonoBehaviour
         if (popIndex == 1)
         {
             NotEnoughPopup.GetComponent<Animator>().Play("HideCoinPopup");
-            yield return new WaitForSeconds(0.55f);
+            yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
             NotEnoughPopup.SetActive(false);
         }
         else if (popIndex == 2)
         {
             StorePopup.GetComponent<Animator>().Play("HideCoinPopup");
-            yield return new WaitForSeconds(0.55f);
+            yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
             StorePopup.SetActive(false);
         }
 
         IndexPopup = PopupIndex.BuyCoins;
         BuyCoinPopup.SetActive(true);
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         CoinManager.action.gameState = State.BUYCOINS;
     }
 
@@ -701,14 +701,14 @@ public class CartController : MonoBehaviour
         if (scene == 2)
         {
             BuyCoinPopup.GetComponent<Animator>().Play("HideCoinPopup");
-            yield return new WaitForSeconds(0.55f);
+            yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
             BuyCoinPopup.SetActive(false);
             gameObject.SetActive(false);
         }
         else
         {
             BuyCoinPopup.GetComponent<Animator>().Play("HideCoinPopup");
-            yield return new WaitForSeconds(0.55f);
+            yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
             BuyCoinPopup.SetActive(false);
             StorePopup.SetActive(true);
         }
@@ -750,7 +750,7 @@ public class CartController : MonoBehaviour
                     NotEnoughPopup.GetComponent<Animator>().Play("HideCoinPopup");
                 }
             }
-            yield return new WaitForSeconds(0.55f);
+            yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         }
         if (popupindex == 1)
         {
@@ -769,12 +769,12 @@ public class CartController : MonoBehaviour
             if (BuyCoinPopup.activeSelf)
             {
                 BuyCoinPopup.GetComponent<Animator>().Play("HideCoinPopup");
-                yield return new WaitForSeconds(0.55f);
+                yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
                 BuyCoinPopup.SetActive(false);
             }
         }
         GetFreeCoinPopup.SetActive(true);
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         HomeScene.home.state = State.GETFREECOIN;
     }
 
@@ -791,7 +791,7 @@ public class CartController : MonoBehaviour
             {
                 BuyCoinPopup.GetComponent<Animator>().Play("HideCoinPopup");
             }
-            yield return new WaitForSeconds(0.55f);
+            yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         }
         if (popupindex == 1)
         {
@@ -803,7 +803,7 @@ public class CartController : MonoBehaviour
         }
 
         GetFreeCoinPopup.SetActive(true);
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         CoinManager.action.gameState = State.GETFREECOIN;
     }
 
@@ -825,12 +825,12 @@ public class CartController : MonoBehaviour
     {
         HomeScene.home.state = State.DELAY;
         GetFreeCoinPopup.GetComponent<Animator>().Play("HideCoinPopup");
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         if (popupidx < 3)
         {
             GetFreeCoinPopup.SetActive(false);
             BuyCoinPopup.SetActive(true);
-            yield return new WaitForSeconds(0.55f);
+            yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
             HomeScene.home.state = State.SHOPPING;
         }
         else
@@ -845,19 +845,19 @@ public class CartController : MonoBehaviour
     {
         CoinManager.action.gameState = State.DELAY;
         GetFreeCoinPopup.GetComponent<Animator>().Play("HideCoinPopup");
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         GetFreeCoinPopup.SetActive(false);
         if (popupidx < 3)
         {
             if ((IndexPopup == PopupIndex.BuyCoins) || (IndexPopup == PopupIndex.StorePopup))
             {
                 BuyCoinPopup.SetActive(true);
-                yield return new WaitForSeconds(0.55f);
+                yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
                 CoinManager.action.gameState = State.BUYCOINS;
             }
             else if (IndexPopup == PopupIndex.ExtraPopup)
             {
-                StartCoroutine(StartAnnounceDefeated(0.55f));
+                StartCoroutine(StartAnnounceDefeated(CoinManager.POPUP_DELAY_TIME));
             }
             else if (IndexPopup == PopupIndex.StartFromLevelSelect)
             {
@@ -961,14 +961,14 @@ public class CartController : MonoBehaviour
         gameObject.SetActive(true);
         StorePopup.SetActive(true);
         GetFreeCoinPopup.SetActive(false);
-        waitToDo(0.55f, IEOpenShop());
+        waitToDo(CoinManager.POPUP_DELAY_TIME, IEOpenShop());
         VGLib.vgLib.LogScreen("Shop Screen");
     }
 
     public void CloseStorePopup()
     {
         StorePopup.GetComponent<Animator>().Play("HideCoinPopup");
-        waitToDo(0.55f, IECloseShop());
+        waitToDo(CoinManager.POPUP_DELAY_TIME, IECloseShop());
     }
 
     public void ShowFreeCoinPopup(int indx = 3)
@@ -1035,7 +1035,7 @@ public class CartController : MonoBehaviour
     public IEnumerator Play_CloseAddExtraBubble()
     {
         _10ExtraPopup.GetComponent<Animator>().Play("HideCoinPopup");
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         _10ExtraPopup.SetActive(false);
         gameObject.SetActive(false);
     }
@@ -1043,11 +1043,11 @@ public class CartController : MonoBehaviour
     private IEnumerator OpenConfirmPopup()
     {
         _10ExtraPopup.GetComponent<Animator>().Play("HideCoinPopup");
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         _10ExtraPopup.SetActive(false);
         ConfirmPopup.SetActive(true);
         ConfirmPopup.GetComponent<Animator>().Play("OpenCoinPopup");
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
     }
 
     public void CloseConfirmPopup()
@@ -1058,7 +1058,7 @@ public class CartController : MonoBehaviour
     private IEnumerator Play_CloseConfirmPopup()
     {
         ConfirmPopup.GetComponent<Animator>().Play("HideCoinPopup");
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         ConfirmPopup.SetActive(false);
         gameObject.SetActive(false);
     }
@@ -1091,7 +1091,7 @@ public class CartController : MonoBehaviour
         _10ExtraPopup.transform.GetChild(7).GetComponent<Text>().text = strBuider.ToString();
         strBuider = strBuider.Remove(0, strBuider.Length);
         strBuider.Append("Buy ");
-        strBuider.Append(40);
+        strBuider.Append(CoinManager.COST_10EXTRA);
         txtPrice10Extra.text = strBuider.ToString();
         StartCoroutine(Play_OpenAddExtraBubblePopup());
     }
@@ -1099,7 +1099,7 @@ public class CartController : MonoBehaviour
     private IEnumerator Play_OpenAddExtraBubblePopup()
     {
         _10ExtraPopup.GetComponent<Animator>().Play("OpenCoinPopup");
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
     }
 
     public void ShowBuyBoosterPopup(Configurations.BoosterItem _item, int _price, Sprite _icon, string _desc)
@@ -1135,7 +1135,7 @@ public class CartController : MonoBehaviour
             gameObject.transform.position = new Vector3(gameObject.transform.position.x, Camera.main.transform.position.y, gameObject.transform.position.z);
         }
         BuyBoosterPopup.GetComponent<Animator>().Play("OpenCoinPopup");
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
     }
 
     public void CloseBuyBoosterPopup(bool isInnsideBuyItemMethod)
@@ -1154,7 +1154,7 @@ public class CartController : MonoBehaviour
     private IEnumerator Play_CloseBuyBoosterPopup()
     {
         BuyBoosterPopup.GetComponent<Animator>().Play("HideCoinPopup");
-        yield return new WaitForSeconds(0.55f);
+        yield return new WaitForSeconds(CoinManager.POPUP_DELAY_TIME);
         BuyBoosterPopup.SetActive(false);
         gameObject.SetActive(false);
         if (Application.loadedLevel == 2)
