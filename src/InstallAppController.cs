@@ -24,7 +24,7 @@ public class InstallAppController : MonoBehaviour {
 	void AppItemToList(){		
 		for(int i = 0; i < VGLib.vgLib.InstallApp.Count; i++){
 			if(PlayerPrefs.GetInt(CoinManager.KEY_INSTALL + VGLib.vgLib.InstallApp[i].installUrl, 0) == 0 && VGLib.vgLib.InstallApp[i].coin >0){
-				ItemTmp = (GameObject)Instantiate(ItemPrefab);
+				ItemTmp = Instantiate(ItemPrefab);
 				ItemTmp.transform.SetParent(ListParent.transform, false);
 				ScriptTmp = ItemTmp.GetComponent<InstallAppItem>();
 				ScriptTmp.iteminfo = VGLib.vgLib.InstallApp[i];

@@ -56,7 +56,7 @@ public class Rules : Play
         InstallAppItem first = apps.ListParent.GetChild(0).GetComponent<InstallAppItem>();
         Assert.Same(first.icon.sprite, VGLib.vgLib.IconInstallAppList[first.iteminfo.id]);
 
-        InstallAppItem later = ((GameObject)Object.Instantiate(apps.ItemPrefab)).GetComponent<InstallAppItem>();
+        InstallAppItem later = Object.Instantiate(apps.ItemPrefab).GetComponent<InstallAppItem>();
         later.iteminfo = first.iteminfo;
         later.SetInfo();
         Assert.Same(first.icon.sprite, later.icon.sprite);

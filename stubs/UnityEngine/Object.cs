@@ -41,10 +41,10 @@ namespace UnityEngine
 
         // Copies a GameObject with its children and components; references inside the copied tree
         // point at the copies. The copy wakes once it is whole.
-        public static Object Instantiate(Object original)
+        public static T Instantiate<T>(T original) where T : Object
         {
             Dictionary<Object, Object> copies = new Dictionary<Object, Object>();
-            GameObject copy = ((GameObject)original).CopyTree(copies);
+            GameObject copy = ((GameObject)(Object)original).CopyTree(copies);
             copy.name = original.name + "(Clone)";
             foreach (KeyValuePair<Object, Object> pair in copies)
             {
@@ -54,7 +54,7 @@ namespace UnityEngine
                 }
             }
             copy.Refresh();
-            return copy;
+            return (T)(Object)copy;
         }
 
         static void CopyFields(Object source, Object target, Dictionary<Object, Object> copies)
